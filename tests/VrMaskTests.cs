@@ -10,8 +10,8 @@ public class VrMaskTests
 
 	public VrMaskTests()
 	{
-		Host.Register("mask", () => { });
-		Host.Load("mask");
+		Host.Register("empty", () => { });
+		new Frames("empty");
 		GameObject mask = new GameObject("Mask");
 		material = mask.AddComponent<MeshRenderer>().material;
 		vrMask = mask.AddComponent<VrMask>();

@@ -205,7 +205,7 @@ namespace UnityEngine
 	{
 		internal static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		internal static int frame;
-		internal static bool atEnd;
+		internal static bool atEnd, building;
 		internal static string pending;
 		public static bool quit;
 
@@ -217,7 +217,9 @@ namespace UnityEngine
 			Coroutine.running.Clear();
 			Application.loadedLevelName = name;
 			Debug.Show("level " + name + " loaded");
+			building = true;
 			scenes[name]();
+			building = false;
 		}
 
 		public static void Key(string name) { Input.keys.Add(name.ToLowerInvariant()); }
@@ -297,9 +299,15 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static void Log(object message) { Show("" + message); }
-		public static void LogWarning(object message) { Show("warning: " + message); }
-		public static void LogError(object message) { Show("error: " + message); }
-		internal static void Show(string line) { Console.WriteLine("[" + Time.time.ToString("F2") + "] " + line); }
+		public static void Log(object message) { Print("" + message); }
+		public static void LogWarning(object message) { Print("warning: " + message); }
+		public static void LogError(object message) { Print("error: " + message); }
+		static void Print(string line) { Console.WriteLine("[" + Time.time.ToString("F2") + "] " + line); }
+
+		// A change a player would see or hear; building a scene shows nothing yet.
+		internal static void Show(string line)
+		{
+			if (!Host.building) Print(line);
+		}
 	}
 }

@@ -15,7 +15,7 @@ public class TcpController : MonoBehaviour
 
     public void OnClickConnectButton()
     {
-        SocketScript.Instance.StartConnect("172.19.138.3", 8899);
+        SocketScript.Instance.StartConnect(SocketScript.Instance.socketHost, SocketScript.Instance.socketPort);
     }
 
     /// <summary>

@@ -112,6 +112,7 @@ public static class Scenes
 		main.BloodDievoice = Clip("BloodDievoice");
 		main.EndBgm = Audio(Make("EndBgm"));
 		Make("DebugCam").AddComponent<SetDebugCam>();
+		Buttons["restart"] = main.Restart;
 		Power();
 	}
 

@@ -111,6 +111,7 @@ public class MainController : MonoBehaviour {
 	}
 
 	public void Restart(){
+		Application.LoadLevel (Application.loadedLevelName);
 	}
 
 	#region 初始化

@@ -41,4 +41,16 @@ public class ExperienceTests
 		Assert.True(idle - answered > 60, "answered at " + answered + " s, idle at " + idle + " s");
 		Assert.Equal("01", Application.loadedLevelName);
 	}
+
+	[Fact]
+	public void RestartPartwayBringsBackAFreshSceneWhoseActsStartFromTheFirst()
+	{
+		Frames frames = new Frames("01");
+		frames.Until("RunEvent4");
+		Scenes.Buttons["restart"]();
+		float reload = frames.Until("level 01 loaded");
+		Assert.InRange(frames.Until("\"(ChStr 0)\"") - reload, 2, 2.1f);
+		Assert.InRange(frames.Until("RunEvent3") - reload, 20, 20.5f);
+		Assert.DoesNotContain("RunEvent5", frames.Log);
+	}
 }

@@ -40,4 +40,19 @@ public class MenuTests
 		frames.Until("level 00 loaded");
 		Assert.InRange(frames.Until("level 00 loaded"), 6f, 6.2f);
 	}
+
+	[Fact]
+	public void KeyAPlacesTheMenuInFrontOfTheTurnedViewASecondLater()
+	{
+		Transform menu = GameObject.Find("Menu").transform;
+		Frames.Turn(view, 90);
+		Host.Key("a");
+		Frames.Run(0.9f);
+		Assert.Equal(new Vector3(0, 0, 3), menu.position);
+		Frames.Run(0.2f);
+		Assert.Equal(0, Vector3.Distance(menu.position, view.position + view.forward * 3), 3);
+		float fill = Fill(0);
+		Frames.Run(0.5f);
+		Assert.InRange(Fill(0) - fill, 0.2f, 0.3f);
+	}
 }

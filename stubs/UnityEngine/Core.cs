@@ -224,9 +224,9 @@ namespace UnityEngine
 
 		public static void Key(string name) { Input.keys.Add(name.ToLowerInvariant()); }
 
-		public static void Mouse(float dx, float dy)
+		public static void Mouse(float dx, float dy, bool button = true)
 		{
-			Input.button = true;
+			Input.button = button;
 			Input.mouseX = dx;
 			Input.mouseY = dy;
 		}

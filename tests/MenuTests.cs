@@ -50,7 +50,7 @@ public class MenuTests
 		Frames.Run(0.9f);
 		Assert.Equal(new Vector3(0, 0, 3), menu.position);
 		Frames.Run(0.2f);
-		Assert.Equal(0, Vector3.Distance(menu.position, view.position + view.forward * 3), 3);
+		Assert.Equal(0, (menu.position - view.position - view.forward * 3).magnitude, 3);
 		float fill = Fill(0);
 		Frames.Run(0.5f);
 		Assert.InRange(Fill(0) - fill, 0.2f, 0.3f);

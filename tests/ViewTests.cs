@@ -27,7 +27,7 @@ public class ViewTests
 	public void MouseLookTurnsOnlyWhileTheButtonIsHeldAndStopsThePitchAtSixty()
 	{
 		Mouse(2, 1, false);
-		Assert.Equal(Vector3.zero, head.localEulerAngles);
+		Assert.Equal(new Vector3(0, 0, 0), head.localEulerAngles);
 		Mouse(2, 10);
 		Assert.Equal(300, head.localEulerAngles.x, 3);
 		Assert.Equal(30, head.localEulerAngles.y, 3);
@@ -64,7 +64,7 @@ public class ViewTests
 		door.position = new Vector3(1, 2, 3);
 		subtitles.GetComponent<SmoothFlow>().SwitchTarget("door1");
 		Frames.Run(3);
-		Assert.Equal(0, Vector3.Distance(subtitles.position, door.position), 3);
+		Assert.Equal(0, (subtitles.position - door.position).magnitude, 3);
 		Assert.Equal(1, Vector3.Dot(subtitles.forward, door.forward), 3);
 	}
 

@@ -66,11 +66,10 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60;
-
 		public Ray ViewportPointToRay(Vector3 p)
 		{
-			float h = (float)Math.Tan(fieldOfView * Math.PI / 360), w = h * Screen.width / Screen.height;
+			// A vertical field of view of 60 degrees, the engine's default.
+			float h = (float)Math.Tan(Math.PI / 6), w = h * Screen.width / Screen.height;
 			return new Ray(transform.position, transform.rotation * new Vector3((2 * p.x - 1) * w, (2 * p.y - 1) * h, 1));
 		}
 	}

@@ -100,7 +100,7 @@ public class RaySelectGUI : MonoBehaviour {
             if (hit.transform.tag == "UI" || hit.transform.tag == "Collider")
             {
                 if (JustOne_b) {
-                    if (LoadL = hit.transform.GetComponent<UnityEngine.UI.Image>()) {
+                    if (hit.transform.GetComponent<UnityEngine.UI.Image>()) {
                         LoadL = hit.transform.GetComponent<UnityEngine.UI.Image>();
                     } 
                     StartCoroutine(RayCastOnce());

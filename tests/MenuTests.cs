@@ -30,6 +30,21 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void ATaggedObjectWithoutAnImageStillFiresAfterTwoSecondsOfGaze()
+	{
+		GameObject target = new GameObject("Target");
+		target.tag = "Collider";
+		target.transform.position = new Vector3(3, 0, 0);
+		target.AddComponent<BoxCollider>();
+		RayCubeManger manager = target.AddComponent<RayCubeManger>();
+		manager.UI_Num = 2;
+		manager.IsMenu = false;
+		Frames.Turn(view, 90);
+		Frames.Run(2.1f);
+		Assert.True(Host.quit);
+	}
+
+	[Fact]
 	public void TurningToAnotherButtonBeforeTheFillEndsStartsThatButtonFromZero()
 	{
 		Frames.Run(1.5f);

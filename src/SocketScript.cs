@@ -96,6 +96,7 @@ public class SocketScript : MonoBehaviour
         }
         catch (System.Exception e)
         {
+            Interlocked.Exchange(ref m_connect, 0);
             Debug.LogWarning("RemoteLog网络错误：" + e.Message);
         }
     }
@@ -114,6 +115,7 @@ public class SocketScript : MonoBehaviour
         }
         catch (System.Exception e)
         {
+            m_socket.Close();
             Interlocked.Exchange(ref m_connect, 0);
             Debug.LogWarning("RemoteLog网络错误：" + e.Message);
         }
@@ -211,6 +213,7 @@ public class SocketScript : MonoBehaviour
         }
         catch (System.Exception e)
         {
+            m_socket.Close();
             Interlocked.Exchange(ref m_connect, 0);
             Debug.LogWarning("RemoteLog网络错误：" + e.Message);
         }

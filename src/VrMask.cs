@@ -84,7 +84,7 @@ public class VrMask : MonoBehaviour {
         yield return StartCoroutine(FadeTo(1f, duration, Ease.InOutCubic, false));
     }
 
-    public IEnumerator FadeTo(float target, float duration = 1f,Ease ease= Ease.InOutCubic,bool IsOverlay = false,System.Action aaa = null)
+    public IEnumerator FadeTo(float target, float duration = 1f,Ease ease= Ease.InOutCubic,bool IsOverlay = false,System.Action onComplete = null)
     {
         if (mask == null)
         {
@@ -104,8 +104,8 @@ public class VrMask : MonoBehaviour {
         }
 
         // The callback runs only after the tween completes. It does not run when mask is null.
-        if (aaa != null) {
-            aaa();          
+        if (onComplete != null) {
+            onComplete();          
         }           
     }
 

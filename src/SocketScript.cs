@@ -148,8 +148,8 @@ public class SocketScript : MonoBehaviour
         {
             Interlocked.Exchange(ref m_sending, 1);
 
-            byte[] encrypted = strToToHexByte(log);
-            m_socket.BeginSend(encrypted, 0, encrypted.Length, 0, new AsyncCallback(SendCallback), null);
+            byte[] bytes = strToHexByte(log);
+            m_socket.BeginSend(bytes, 0, bytes.Length, SocketFlags.None, new AsyncCallback(SendCallback), null);
 
             return true;
         }
@@ -161,7 +161,7 @@ public class SocketScript : MonoBehaviour
         }
     }
 
-    private byte[] strToToHexByte(string hexString)
+    private byte[] strToHexByte(string hexString)
     {
         hexString = hexString.Replace(" ", string.Empty);
 

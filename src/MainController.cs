@@ -76,7 +76,7 @@ public class MainController : MonoBehaviour {
 		if(Input.GetKeyDown(KeyCode.Escape)){
 			Application.Quit();
 		}
-		// WaitSec only accumulates while a gaze wait is armed by IsContinue(float); IsContinue()
+		// WaitSec only accumulates while a gaze wait is armed by IsContinue(float); StopCount()
 		// disarms it and resets it to zero.
 		if(IsCount){
 			WaitSec+=Time.deltaTime;
@@ -217,7 +217,7 @@ public class MainController : MonoBehaviour {
 		}
 		// This runs whether the loop ended by gaze or by timeout, so the next wait starts from
 		// zero.
-		IsContinue ();
+		StopCount ();
 		xiangkuang1.material.mainTexture = xiangkuang_none;
 
 		//相框切换继续吓人
@@ -228,7 +228,7 @@ public class MainController : MonoBehaviour {
 				break;
 			yield return new WaitForEndOfFrame ();
 		}
-		IsContinue ();
+		StopCount ();
 		yield return StartCoroutine (Spark ());
 		//播放bgm
 		BG1.Play();
@@ -291,7 +291,7 @@ public class MainController : MonoBehaviour {
 				break;
 			yield return new WaitForEndOfFrame ();
 		}
-		IsContinue ();
+		StopCount ();
 		tvGhost.gameObject.SetActive (true);//显示TV内的鬼
 		// Stopping emission leaves live particles to finish. The object is deactivated only after
 		// the audio fade completes.
@@ -308,7 +308,7 @@ public class MainController : MonoBehaviour {
 				break;
 			yield return new WaitForEndOfFrame ();
 		}
-		IsContinue ();
+		StopCount ();
 		tvGhost.GetComponent<MeshRenderer> ().material.mainTexture=tvGhostTexture;
 		tvGhost2.gameObject.SetActive (true);
 		// The world position is fixed, so moving the TV or room in the scene means updating this
@@ -341,7 +341,7 @@ public class MainController : MonoBehaviour {
 				break;
 			yield return new WaitForEndOfFrame ();
 		}
-		IsContinue ();
+		StopCount ();
 		SoundManager.PlaySfx ("巨响");
 		//淡紫色视野，像是素描画的感觉
 		yield return  StartCoroutine(VrMask.Instance.FadeTo (0.6f, 1f, Ease.InOutCubic, false, null));
@@ -353,7 +353,7 @@ public class MainController : MonoBehaviour {
 				break;
 			yield return new WaitForEndOfFrame ();
 		}
-		IsContinue ();
+		StopCount ();
 		yield return new WaitForSeconds (2f);
 		nurse1Object.GetComponent<Animator> ().SetInteger ("state",1);//护士1开始走动
 		yield return new WaitForSeconds (4f);
@@ -386,7 +386,7 @@ public class MainController : MonoBehaviour {
 				break;
 			yield return new WaitForEndOfFrame ();
 		}
-		IsContinue ();
+		StopCount ();
 		BG3.clip = heartbeat;
 		BG3.Play ();
 		bedObject.GetComponent<Animator> ().SetBool ("run", true);
@@ -402,7 +402,7 @@ public class MainController : MonoBehaviour {
 				break;
 			yield return new WaitForEndOfFrame ();
 		}
-		IsContinue ();
+		StopCount ();
 		nurse2Object.gameObject.SetActive (true);//护士2出现
 		//暗示向后看
 		while (vrHead.rotation.eulerAngles.y > 20 || vrHead.rotation.eulerAngles.y < 0) {
@@ -410,7 +410,7 @@ public class MainController : MonoBehaviour {
 				break;
 			yield return new WaitForEndOfFrame ();
 		}
-		IsContinue ();
+		StopCount ();
 		nurse2Object.GetComponent<AudioSource> ().loop = false;//护士2开始攻击玩家
 		nurse2Object.GetComponent<AudioSource> ().clip = BloodDievoice;
 		nurse2Object.GetComponent<AudioSource> ().Play ();
@@ -426,7 +426,7 @@ public class MainController : MonoBehaviour {
 				break;
 			yield return new WaitForEndOfFrame ();
 		}
-		IsContinue ();
+		StopCount ();
 		// The same AudioSource is reused with each clip change, so loop must be turned off again
 		// before each Play.
 		Dog.GetComponent<AudioSource> ().clip = DogFightVoice;
@@ -498,7 +498,7 @@ public class MainController : MonoBehaviour {
 	/// <summary>
 	/// 终止计数器
 	/// </summary>
-	private void IsContinue(){
+	private void StopCount(){
 		IsCount = false;
 		WaitSec = 0f;
 	}

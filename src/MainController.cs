@@ -297,8 +297,7 @@ public class MainController : MonoBehaviour {
 		// the audio fade completes.
 		cangying.GetComponent<ParticleSystem> ().enableEmission=false;
 		//苍蝇声音变小消失
-		Tween myTween = cangying.GetComponent<AudioSource> ().DOFade (0f, 1f);
-		yield return myTween.WaitForCompletion ();
+		yield return cangying.GetComponent<AudioSource> ().DOFade (0f, 1f).WaitForCompletion ();
 		cangying.gameObject.SetActive (false);
 		yield return new WaitForSeconds (1.5f);
 

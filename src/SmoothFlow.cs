@@ -4,7 +4,7 @@ public class SmoothFlow : MonoBehaviour {
     Transform target;
     public float PosSpeed = 5f;
     public float RotSpeed = 5f;
-    float LookAtdirection = 500f;
+    float LookAtDistance = 500f;
     
     //ROTATION
     public float sensitivityX = 10F;
@@ -33,7 +33,7 @@ public class SmoothFlow : MonoBehaviour {
     void SmoothFollow(Transform body)
     {
        transform.position = body.transform.position;
-       Vector3 curLookAt = body.transform.TransformPoint(0, 0, LookAtdirection);
+       Vector3 curLookAt = body.transform.TransformPoint(0, 0, LookAtDistance);
        // Position is copied first, so this aims along the body's forward axis, 500 units out.
        Quaternion newRotation = Quaternion.LookRotation(curLookAt - transform.position, body.transform.up);
        // At RotSpeed 5 and 60 fps, each frame closes about 8% of the remaining angle. Position is
